@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Text;
 using System.Windows.Forms;
 using Xunit;
 
@@ -12,6 +11,10 @@ namespace RSADemo.Tests {
             var form = new Form1();
             form.Show();
             return form;
+        }
+
+        private static string[] CiphertextsIn(Form1 form) {
+            return form.TextBoxEncrypted.Text.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
         }
 
         // Clicks the button and returns the caption of the message box it shows, closing that box.
@@ -44,7 +47,7 @@ namespace RSADemo.Tests {
             using (var form = ShownForm()) {
                 form.TextBoxOriginal.Text = "hello";
                 form.ButtonEncrypt.PerformClick();
-                var cipher = form.TextBoxEncrypted.Text.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
+                var cipher = CiphertextsIn(form);
                 Assert.Single(cipher);
                 Assert.Equal(128, Convert.FromBase64String(cipher[0]).Length);
                 Assert.Equal(128, Convert.FromBase64String(form.TextBoxPublicKey.Text).Length);
@@ -66,7 +69,7 @@ namespace RSADemo.Tests {
                 form.TextBoxOriginal.Text = "";
                 form.ButtonDecrypt.PerformClick();
                 Assert.Equal("second", form.TextBoxOriginal.Text);
-                Assert.Equal(2, form.TextBoxEncrypted.Text.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).Length);
+                Assert.Equal(2, CiphertextsIn(form).Length);
             }
         }
 
