@@ -181,7 +181,7 @@ namespace RSADemo {
                 CipherTextBytes = MyAsymmetricAlgorithm.Encrypt(PlainTextBytes, true);
                 // Earlier results stay visible, but only the latest is kept in CipherTextBytes for
                 // decryption.
-                TextBoxEncrypted.Text = TextBoxEncrypted.Text + "\n\n" + ToBase64String(CipherTextBytes);
+                TextBoxEncrypted.Text = TextBoxEncrypted.Text + "\r\n\r\n" + ToBase64String(CipherTextBytes);
                 ShowPublicPrivate();
             } catch (Exception oops) {
                 MessageBox.Show(oops.Message, "Error:" + oops.Message);

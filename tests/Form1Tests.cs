@@ -14,7 +14,7 @@ namespace RSADemo.Tests {
         }
 
         private static string[] CiphertextsIn(Form1 form) {
-            return form.TextBoxEncrypted.Text.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
+            return form.TextBoxEncrypted.Text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
         }
 
         // Clicks the button and returns the caption of the message box it shows, closing that box.
