@@ -19,7 +19,7 @@ namespace RSADemo {
         internal System.Windows.Forms.Button ButtonDecrypt;
         internal System.Windows.Forms.Button ButtonEncrypt;
         internal System.Windows.Forms.Label LabelPublicKey;
-        internal System.Windows.Forms.Label LabelPublic;
+        internal System.Windows.Forms.Label LabelPrivateKey;
         internal System.Windows.Forms.Label LabelEncrypted;
         internal System.Windows.Forms.Label LabelOriginal;
         internal System.Windows.Forms.TextBox TextBoxPublicKey;
@@ -46,7 +46,7 @@ namespace RSADemo {
             ButtonDecrypt = new System.Windows.Forms.Button();
             ButtonEncrypt = new System.Windows.Forms.Button();
             LabelPublicKey = new System.Windows.Forms.Label();
-            LabelPublic = new System.Windows.Forms.Label();
+            LabelPrivateKey = new System.Windows.Forms.Label();
             LabelEncrypted = new System.Windows.Forms.Label();
             LabelOriginal = new System.Windows.Forms.Label();
             TextBoxPublicKey = new System.Windows.Forms.TextBox();
@@ -84,14 +84,14 @@ namespace RSADemo {
             LabelPublicKey.TabIndex = 18;
             LabelPublicKey.Text = "Public Key";
             //
-            //LabelPublic
+            //LabelPrivateKey
             //
-            LabelPublic.AutoSize = true;
-            LabelPublic.Location = new System.Drawing.Point(74, 142);
-            LabelPublic.Name = "LabelPublic";
-            LabelPublic.Size = new System.Drawing.Size(61, 13);
-            LabelPublic.TabIndex = 17;
-            LabelPublic.Text = "Private Key";
+            LabelPrivateKey.AutoSize = true;
+            LabelPrivateKey.Location = new System.Drawing.Point(74, 142);
+            LabelPrivateKey.Name = "LabelPrivateKey";
+            LabelPrivateKey.Size = new System.Drawing.Size(61, 13);
+            LabelPrivateKey.TabIndex = 17;
+            LabelPrivateKey.Text = "Private Key";
             //
             //LabelEncrypted
             //
@@ -150,7 +150,7 @@ namespace RSADemo {
             Controls.Add(ButtonDecrypt);
             Controls.Add(ButtonEncrypt);
             Controls.Add(LabelPublicKey);
-            Controls.Add(LabelPublic);
+            Controls.Add(LabelPrivateKey);
             Controls.Add(LabelEncrypted);
             Controls.Add(LabelOriginal);
             Controls.Add(TextBoxPublicKey);
