@@ -1,12 +1,8 @@
-#region
-
 using System;
 using static System.Convert;
 using System.Security.Cryptography;
 using System.Text;
 using System.Windows.Forms;
-
-#endregion
 
 namespace RSADemo {
     public class Form1 : System.Windows.Forms.Form {
