@@ -31,7 +31,7 @@ namespace RSADemo {
         ///     Clean up any resources being used.
         /// </summary>
         protected override void Dispose(bool disposing) {
-            if (!(!disposing ? true : components == null)) {
+            if (disposing && components != null) {
                 components.Dispose();
             }
             base.Dispose(disposing);
