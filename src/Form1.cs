@@ -197,8 +197,7 @@ namespace RSADemo {
 
         private void ShowPublicPrivate() {
             try {
-                var PublicPrivateKeyInfo = new RSAParameters();
-                PublicPrivateKeyInfo = MyAsymmetricAlgorithm.ExportParameters(true);
+                var PublicPrivateKeyInfo = MyAsymmetricAlgorithm.ExportParameters(true);
                 TextBoxPrivateKey.Text = ToBase64String(PublicPrivateKeyInfo.D);
                 TextBoxPublicKey.Text = ToBase64String(PublicPrivateKeyInfo.Modulus);
             } catch (Exception oops) {
